@@ -8,9 +8,9 @@ namespace RalveLio
 {
     class RalveLio
     {
-        private static void Main()
+        private static void Main(string[] args)
         {
-            var miveNiaServerConfig = new MiveNiaServerConfig("http://tradingserver-beta.fenbetor.com/");
+            var miveNiaServerConfig = new MiveNiaServerConfig(args.Length > 0 ? args[0] : "http://tradingserver-beta.fenbetor.com/");
             var fenbeTorAuthenticationInfo = new FenbeTorAuthenticationInfo("demo_provider", "YOUR_PASSWORD");
 
             // Every section below goes through this one gateway, built once from the sign-in
@@ -192,7 +192,7 @@ namespace RalveLio
                     }
                     else
                     {
-                        Console.Error.WriteLine("\tCould not close trade, error message: " + closeResponse.ErrorMessage + ", error code: " + responseUpdateStop.ErrorCode);
+                        Console.Error.WriteLine("\tCould not close trade, error message: " + closeResponse.ErrorMessage + ", error code: " + closeResponse.ErrorCode);
                     }
                 }
                 else

@@ -1,4 +1,5 @@
 using RestSharp;
+using RestSharp.Authenticators;
 using RalveLio.Configuration;
 
 namespace RalveLio.Sender
