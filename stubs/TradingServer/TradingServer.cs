@@ -211,7 +211,7 @@ namespace RalveLio.Stubs
                             BestTradePips = pips.Count == 0 ? 0 : (int)Math.Round(pips.Max()),
                             WorstTradePips = pips.Count == 0 ? 0 : (int)Math.Round(pips.Min()),
                             MaxOpenTrades = _maxOpenTrades,
-                            StatsLastUpdateDate = Text(now),
+                            StatsLastUpdateDate = UtcText(now),
                             StatsLastUpdateDateUtcTimeStamp = Timestamp(now)
                         };
                     }
@@ -310,19 +310,25 @@ namespace RalveLio.Stubs
             return currencyName.Contains("JPY") ? 0.01 : 0.0001;
         }
 
+        /// <summary>
+        /// How far the price moved in the position's favour.
+        /// </summary>
+        private static double Gain(Position position, double price)
+        {
+            return position.Buy ? price - position.EntryRate : position.EntryRate - price;
+        }
+
         private static double Pips(Position position, double price)
         {
-            var pips = (price - position.EntryRate) / Pip(position.CurrencyName);
-            return position.Buy ? pips : -pips;
+            return Gain(position, price) / Pip(position.CurrencyName);
         }
 
         private static double Pnl(Position position, double price)
         {
-            var pnl = (price - position.EntryRate) * position.Lots * 100000;
-            return Math.Round(position.Buy ? pnl : -pnl, 2);
+            return Math.Round(Gain(position, price) * position.Lots * 100000, 2);
         }
 
-        private static string Text(DateTime time)
+        private static string UtcText(DateTime time)
         {
             return time.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
@@ -338,7 +344,7 @@ namespace RalveLio.Stubs
             {
                 Success = true, p.UniqueId, p.BrokerTicket, p.CurrencyName, p.Lots, p.EntryRate, p.StopValue, p.TrailingStopValue,
                 p.TrailingStopConditionPipsValue, p.LimitValue, FloatingPnl = Pnl(p, _lastPrices[p.CurrencyName]),
-                DateOpened = Text(p.Opened), OpenUtcTimestamp = Timestamp(p.Opened)
+                DateOpened = UtcText(p.Opened), OpenUtcTimestamp = Timestamp(p.Opened)
             };
         }
 
@@ -359,8 +365,8 @@ namespace RalveLio.Stubs
             return new
             {
                 Success = true, p.UniqueId, p.BrokerTicket, p.CurrencyName, p.Buy, p.Lots,
-                DateOpen = Text(p.Opened), OpenUtcTimestamp = Timestamp(p.Opened),
-                DateClosed = Text(p.Ended), CloseUtcTimestamp = Timestamp(p.Ended),
+                DateOpen = UtcText(p.Opened), OpenUtcTimestamp = Timestamp(p.Opened),
+                DateClosed = UtcText(p.Ended), CloseUtcTimestamp = Timestamp(p.Ended),
                 PriceOpen = p.EntryRate, p.PriceClosed, GrossPnl = grossPnl, Commission = commission, Interest = interest,
                 NetPnl = grossPnl - commission + interest
             };
@@ -371,8 +377,8 @@ namespace RalveLio.Stubs
             return new
             {
                 Success = true, p.UniqueId, p.BrokerTicket, p.CurrencyName, p.Lots, p.Buy, PriceOpen = p.EntryRate,
-                DateOpened = Text(p.Opened), OpenedUtcTimestamp = Timestamp(p.Opened),
-                DateCanceled = Text(p.Ended), CanceledUtcTimestamp = Timestamp(p.Ended)
+                DateOpened = UtcText(p.Opened), OpenedUtcTimestamp = Timestamp(p.Opened),
+                DateCanceled = UtcText(p.Ended), CanceledUtcTimestamp = Timestamp(p.Ended)
             };
         }
     }

@@ -54,14 +54,6 @@ namespace RalveLio.Tests
             return uniqueId;
         }
 
-        private string PlaceAndCancel()
-        {
-            var uniqueId = UniqueIdGenerator.GetNextUniqueId();
-            Assert.True(_gateway.OpenOrder("EUR/USD", 1, true, 1.3, uniqueId).Success);
-            Assert.True(_gateway.CancelOrder("EUR/USD", 1, true, uniqueId).Success);
-            return uniqueId;
-        }
-
         [Fact]
         public void TradingConfigurationComesFromTheServer()
         {
@@ -125,7 +117,9 @@ namespace RalveLio.Tests
         public void HistoryHoldsTheClosedTradeAndTheCanceledOrder()
         {
             var tradeId = OpenAndClose(1.1, 1.1);
-            var orderId = PlaceAndCancel();
+            var orderId = UniqueIdGenerator.GetNextUniqueId();
+            Assert.True(_gateway.OpenOrder("EUR/USD", 1, true, 1.3, orderId).Success);
+            Assert.True(_gateway.CancelOrder("EUR/USD", 1, true, orderId).Success);
 
             var history = _gateway.GetHistory(DateUtil.GetStartDate(), DateUtil.GetEndDate());
 
