@@ -10,7 +10,7 @@ namespace RalveLio
     {
         private static void Main(string[] args)
         {
-            var miveNiaServerConfig = new MiveNiaServerConfig(args.Length > 0 ? args[0] : "http://tradingserver-beta.fenbetor.com/");
+            var miveNiaServerConfig = new MiveNiaServerConfig(args.Length > 0 ? args[0] : "https://tradingserver-beta.fenbetor.com/");
             var fenbeTorAuthenticationInfo = new FenbeTorAuthenticationInfo("demo_provider", "YOUR_PASSWORD");
 
             // Every section below goes through this one gateway, built once from the sign-in

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using RestSharp;
 using RestSharp.Authenticators;
 using RalveLio.Configuration;
@@ -26,8 +27,13 @@ namespace RalveLio.Sender
 
             var response = client.Execute<TResult>(request);
 
-            // Only Data is returned, so HTTP status and transport errors are not seen by callers
-            // and may surface as empty or default results.
+            // An error status, a transport failure or an unreadable body is thrown, so callers never
+            // take an empty or default result for the server's answer.
+            if (!response.IsSuccessful)
+            {
+                throw new HttpRequestException("Trading request failed, HTTP status " + (int)response.StatusCode + ": " + response.ErrorMessage, response.ErrorException);
+            }
+
             return response.Data;
         }
     }

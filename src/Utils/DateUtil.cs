@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 namespace RalveLio.Utils
 {
     public class DateUtil
@@ -15,9 +16,9 @@ namespace RalveLio.Utils
         public static string GetStartDate()
         {
             var date = DateTime.UtcNow.AddDays(-1);
-            // With the current culture, some calendars would render different year numbers; the
-            // pattern gives digits such as "2024-03-05".
-            var startDate = date.ToString(datePatt); 
+            // The invariant culture keeps the Gregorian calendar, so the pattern gives digits such
+            // as "2024-03-05" whatever the current culture.
+            var startDate = date.ToString(datePatt, CultureInfo.InvariantCulture); 
 
             return startDate;
         }
@@ -25,7 +26,7 @@ namespace RalveLio.Utils
         public static string GetEndDate()
         {
             var date = DateTime.UtcNow;
-            var endDate = date.ToString(datePatt); 
+            var endDate = date.ToString(datePatt, CultureInfo.InvariantCulture); 
 
             return endDate;
         }

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using RalveLio.Configuration;
 using RalveLio.Stubs;
@@ -121,7 +123,10 @@ namespace RalveLio.Tests
             Assert.True(_gateway.OpenOrder("EUR/USD", 1, true, 1.3, orderId).Success);
             Assert.True(_gateway.CancelOrder("EUR/USD", 1, true, orderId).Success);
 
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
             var history = _gateway.GetHistory(DateUtil.GetStartDate(), DateUtil.GetEndDate());
+            CultureInfo.CurrentCulture = culture;
 
             Assert.True(history.Success);
             Assert.Contains(history.ClosedPositions, p => p.UniqueId == tradeId);
@@ -146,10 +151,8 @@ namespace RalveLio.Tests
         public void RefusalsComeBackWithCodeAndMessage()
         {
             var wrongPassword = new MiveNiaGatewayImpl(new FenbeTorAuthenticationInfo("demo_provider", "wrong"), new MiveNiaServerConfig(_address));
-            var history = wrongPassword.GetHistory(DateUtil.GetStartDate(), DateUtil.GetEndDate());
-            Assert.False(history.Success);
-            Assert.NotEqual(0, history.ErrorCode);
-            Assert.False(string.IsNullOrEmpty(history.ErrorMessage));
+            var refused = Assert.Throws<HttpRequestException>(() => wrongPassword.GetHistory(DateUtil.GetStartDate(), DateUtil.GetEndDate()));
+            Assert.Contains("401", refused.Message);
 
             var unknown = _gateway.UpdateStop("EUR/USD", true, 1, "unknown", 1.0);
             Assert.False(unknown.Success);
