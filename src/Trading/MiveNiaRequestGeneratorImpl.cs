@@ -198,23 +198,17 @@ namespace RalveLio.Trading
         /// </summary>
         public string GetOpenTradesRequest()
         {
-            var path = new StringBuilder("getOpen/");
-
-            return path.ToString();
+            return "getOpen/";
         }
 
         public string GetTradingConfigurationRequest()
         {
-            var path = new StringBuilder("getTradingConfiguration/");
-
-            return path.ToString();
+            return "getTradingConfiguration/";
         }
 
         public string GetProviderStatisticsRequest()
         {
-            var path = new StringBuilder("getProviderStatistics/");
-
-            return path.ToString();
+            return "getProviderStatistics/";
         }
 
         public string GetHistoryRequest(string startDate, string endDate)

@@ -18,18 +18,14 @@ namespace RalveLio.Trading
 
         public static string GetNextUniqueId()
         {
-            string value;
-
             // The increment and the read happen under one lock, so concurrent callers never
             // receive the same id.
             lock (_lock)
             {
                 requestId++;
 
-                value = requestId.ToString();
+                return requestId.ToString();
             }
-
-            return value;
         }
     }
 }

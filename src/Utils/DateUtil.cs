@@ -18,17 +18,13 @@ namespace RalveLio.Utils
             var date = DateTime.UtcNow.AddDays(-1);
             // The invariant culture keeps the Gregorian calendar, so the pattern gives digits such
             // as "2024-03-05" whatever the current culture.
-            var startDate = date.ToString(datePatt, CultureInfo.InvariantCulture); 
-
-            return startDate;
+            return date.ToString(datePatt, CultureInfo.InvariantCulture);
         }
 
         public static string GetEndDate()
         {
             var date = DateTime.UtcNow;
-            var endDate = date.ToString(datePatt, CultureInfo.InvariantCulture); 
-
-            return endDate;
+            return date.ToString(datePatt, CultureInfo.InvariantCulture);
         }
     }
 }
