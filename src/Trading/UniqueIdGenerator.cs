@@ -12,7 +12,7 @@ namespace RalveLio.Trading
         /// those already issued in an earlier one, unless more ids were issued than milliseconds
         /// went by. For example, a seed of 1000 gives "1001" first.
         /// </summary>
-        private static long requestId = (long) (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+        private static long requestId = (long) (DateTime.UtcNow - DateTime.UnixEpoch).TotalMilliseconds;
 
         private static readonly object _lock = new object();
 
