@@ -55,7 +55,6 @@ namespace RalveLio.Stubs
         private readonly List<Position> _open = new List<Position>();
         private readonly List<Position> _closed = new List<Position>();
         private readonly List<Position> _canceled = new List<Position>();
-        private readonly HashSet<string> _usedIds = new HashSet<string>();
         private readonly Dictionary<string, double> _lastPrices = new Dictionary<string, double>();
         private long _ticket = 1000;
         private int _maxOpenTrades;
@@ -229,7 +228,7 @@ namespace RalveLio.Stubs
                 throw new Refusal(2, "Lots must be at least " + _minAmount + " in steps of " + _minAmountStep);
             }
             var uniqueId = Text(query, "uniqueId");
-            if (!_usedIds.Add(uniqueId))
+            if (_open.Concat(_closed).Concat(_canceled).Any(p => p.UniqueId == uniqueId))
             {
                 throw new Refusal(3, "uniqueId " + uniqueId + " was used before");
             }
